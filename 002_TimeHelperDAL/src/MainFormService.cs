@@ -24,8 +24,8 @@ namespace TimeHelper.DAL
             if (!string.IsNullOrEmpty(TimeID))
             {
                 // OLE DB binds "?" by position, so the parameter name is ignored.
-                Constr += " and TimeTableID=?";
-                paramlist.Add(new OleDbParameter("@TimeTableID", TimeID));
+                Constr += " and TimeID=?";
+                paramlist.Add(new OleDbParameter("@TimeID", TimeID));
             }
             // The reader was opened with CloseConnection, so closing it also closes the shared
             // connection. Until it is closed, no other DBHelper call can open that connection.
