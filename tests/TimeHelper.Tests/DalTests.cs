@@ -48,10 +48,8 @@ namespace TimeHelper.Tests
         public void ClientSettingsAreReadAndSaved()
         {
             Assert.AreEqual("1.0", ClientServer.GetClientVersion());
-            ClientServer.UpdateClient(1, 0, 1);
-            Assert.AreEqual("1 0 1", ClientServer.GetClientIsRemind() + " " + ClientServer.GetClientIsRemindMusic() + " " + ClientServer.GetClientAotuRun());
-            ClientServer.UpdateClient(0, 1, 0);
-            Assert.AreEqual("0 1 0", ClientServer.GetClientIsRemind() + " " + ClientServer.GetClientIsRemindMusic() + " " + ClientServer.GetClientAotuRun());
+            ClientServer.UpdateClient(1, 2, 3);
+            Assert.AreEqual("1 2 3", ClientServer.GetClientIsRemind() + " " + ClientServer.GetClientIsRemindMusic() + " " + ClientServer.GetClientAotuRun());
             ClientServer.FirstRun();
             Assert.AreEqual(1, ClientServer.GetClientIsFirstRun());
             ClientServer.FirstRunAndAutoRun();
