@@ -42,14 +42,20 @@ namespace TimeHelper.DAL
             {
                 Olecon.Open();
             }
-            // A DBNull cell becomes an empty string. When no row matches, ExecuteScalar returns
-            // null and ToString throws.
-            string result = Olecmd.ExecuteScalar().ToString();
-            // Clearing detaches the parameters, because a parameter can belong to only one
-            // command's collection at a time.
-            Olecmd.Parameters.Clear();
-            Olecon.Close();
-            return result;
+            try
+            {
+                // A DBNull cell becomes an empty string. When no row matches, ExecuteScalar returns
+                // null and ToString throws.
+                string result = Olecmd.ExecuteScalar().ToString();
+                // Clearing detaches the parameters, because a parameter can belong to only one
+                // command's collection at a time.
+                Olecmd.Parameters.Clear();
+                return result;
+            }
+            finally
+            {
+                Olecon.Close();
+            }
         }
         /// <summary>
         /// 执行读取流
@@ -95,10 +101,16 @@ namespace TimeHelper.DAL
             {
                 Olecon.Open();
             }
-            int result = oleCmd.ExecuteNonQuery();
-            oleCmd.Parameters.Clear();
-            Olecon.Close();
-            return result;
+            try
+            {
+                int result = oleCmd.ExecuteNonQuery();
+                oleCmd.Parameters.Clear();
+                return result;
+            }
+            finally
+            {
+                Olecon.Close();
+            }
         }
     }
 }

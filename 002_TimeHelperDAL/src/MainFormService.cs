@@ -30,20 +30,26 @@ namespace TimeHelper.DAL
             // The reader was opened with CloseConnection, so closing it also closes the shared
             // connection. Until it is closed, no other DBHelper call can open that connection.
             OleDbDataReader dr = DBHelper.OGetDataReader(Constr, System.Data.CommandType.Text, paramlist.ToArray());
-            while (dr.Read())
+            try
             {
-                tableplan = new Timetable();
-                // int.Parse throws on an empty or non-numeric cell.
-                tableplan.TimeID = int.Parse(dr["TimeID"].ToString());
-                tableplan.Title = dr["Title"].ToString();
-                tableplan.Content = dr["Content"].ToString();
-                tableplan.Dayinweek = int.Parse(dr["Dayinweek"].ToString());
-                tableplan.Timeslot = dr["Timeslot"].ToString();
-                tableplan.IsRemind = int.Parse(dr["IsRemind"].ToString());
-                tableplan.IsImportant = int.Parse(dr["IsImportant"].ToString());
-                tableplanlist.Add(tableplan);
+                while (dr.Read())
+                {
+                    tableplan = new Timetable();
+                    // int.Parse throws on an empty or non-numeric cell.
+                    tableplan.TimeID = int.Parse(dr["TimeID"].ToString());
+                    tableplan.Title = dr["Title"].ToString();
+                    tableplan.Content = dr["Content"].ToString();
+                    tableplan.Dayinweek = int.Parse(dr["Dayinweek"].ToString());
+                    tableplan.Timeslot = dr["Timeslot"].ToString();
+                    tableplan.IsRemind = int.Parse(dr["IsRemind"].ToString());
+                    tableplan.IsImportant = int.Parse(dr["IsImportant"].ToString());
+                    tableplanlist.Add(tableplan);
+                }
             }
-            dr.Close();
+            finally
+            {
+                dr.Close();
+            }
             return tableplanlist;
         }
         /// <summary>

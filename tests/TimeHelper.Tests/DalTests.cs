@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 using TimeHelper.DAL;
 using TimeHelper.Models;
 
@@ -20,6 +22,18 @@ namespace TimeHelper.Tests
         [TestMethod]
         public void GetTimeTableListReadsAllOrOneTask()
         {
+            // A task with an empty IsRemind cell fails the read, which must still free the connection.
+            string kept = DBHelper.filePath + ".kept";
+            File.Copy(DBHelper.filePath, kept, true);
+            HSSFWorkbook book = new HSSFWorkbook(File.OpenRead(kept));
+            IRow header = book.GetSheet("TimeTables").GetRow(0);
+            book.GetSheet("TimeTables").GetRow(30).GetCell(header.Cells.FindIndex(c => c.StringCellValue == "IsRemind")).SetCellValue("");
+            using (FileStream file = File.Create(DBHelper.filePath))
+            {
+                book.Write(file);
+            }
+            Assert.ThrowsException<FormatException>(() => MainFormService.GetTimeTableList(null));
+            File.Copy(kept, DBHelper.filePath, true);
             Assert.AreEqual(336, MainFormService.GetTimeTableList(null).Count);
             Timetable task = MainFormService.GetTimeTableList("17").Single();
             Assert.AreEqual(17, task.TimeID);
