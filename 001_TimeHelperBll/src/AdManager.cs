@@ -88,8 +88,11 @@ namespace TimeHelper.Bll
                         }
 
                     }
-                    // Add throws on a repeated or null mark, stopping the load partway.
-                    Ads.Add(ad.Mark, ad);
+                    // A repeated mark keeps the last item; an item without a mark is skipped.
+                    if (ad.Mark != null)
+                    {
+                        Ads[ad.Mark] = ad;
+                    }
                 }
             }
         }

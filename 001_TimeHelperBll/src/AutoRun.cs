@@ -42,6 +42,7 @@ namespace TimeHelper.Bll
                 {
                 }
             }
+            run.Close();
         }
         #endregion
     }

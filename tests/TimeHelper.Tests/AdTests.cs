@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -45,13 +44,13 @@ namespace TimeHelper.Tests
         }
 
         [TestMethod]
-        public void GetAdsStopsAtARepeatedMark()
+        public void GetAdsLoadsPastARepeatedMark()
         {
-            File.WriteAllText(AdManager.filePath, "<ads><item><mark>a</mark></item><item><mark>b</mark></item><item><mark>a</mark></item></ads>");
+            File.WriteAllText(AdManager.filePath, "<ads><item><mark>a</mark></item><item><mark>b</mark></item><item><mark>a</mark></item><item><mark>c</mark></item></ads>");
             try
             {
-                Assert.ThrowsException<ArgumentException>(() => AdManager.GetAds());
-                Assert.AreEqual("a b", Marks());
+                AdManager.GetAds();
+                Assert.AreEqual("a b c", Marks());
             }
             finally
             {
