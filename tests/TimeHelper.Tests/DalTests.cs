@@ -25,9 +25,13 @@ namespace TimeHelper.Tests
             // A task with an empty IsRemind cell fails the read, which must still free the connection.
             string kept = DBHelper.filePath + ".kept";
             File.Copy(DBHelper.filePath, kept, true);
-            HSSFWorkbook book = new HSSFWorkbook(File.OpenRead(kept));
-            IRow header = book.GetSheet("TimeTables").GetRow(0);
-            book.GetSheet("TimeTables").GetRow(30).GetCell(header.Cells.FindIndex(c => c.StringCellValue == "IsRemind")).SetCellValue("");
+            HSSFWorkbook book;
+            using (FileStream file = File.OpenRead(kept))
+            {
+                book = new HSSFWorkbook(file);
+            }
+            ISheet sheet = book.GetSheet("TimeTables");
+            sheet.GetRow(30).GetCell(sheet.GetRow(0).Cells.FindIndex(c => c.StringCellValue == "IsRemind")).SetCellValue("");
             using (FileStream file = File.Create(DBHelper.filePath))
             {
                 book.Write(file);
