@@ -15,11 +15,11 @@ namespace TimeHelper.Bll
         /// </summary>
         public static List<Timetable> ttlist = MainFormService.GetTimeTableList(null);
 
-        #region 树control绑定
+        #region 树控件绑定
 
         #region 手记项-重要项
         /// <summary>
-        /// 绑定公告(重要项)control
+        /// 绑定公告(重要项)控件
         /// </summary>
         /// <param name="tvw"></param>
         /// <returns></returns>
@@ -51,9 +51,9 @@ namespace TimeHelper.Bll
         }
         #endregion
 
-        #region 树control绑定时间段
+        #region 树控件绑定时间段
         /// <summary>
-        /// 绑定MainForm 时间树状control
+        /// 绑定MainForm 时间树状控件
         /// </summary>
         /// <param name="tvw"></param>
         /// <returns></returns>
@@ -169,7 +169,7 @@ namespace TimeHelper.Bll
             return tvw;
         }
         /// <summary>
-        /// 绑定MainForm 时间树状control
+        /// 绑定MainForm 时间树状控件
         /// </summary>
         /// <param name="tvw"></param>
         /// <returns></returns>
