@@ -92,7 +92,7 @@ namespace TimeHelper.Bll
 
                     // Only today's tree marks the running slot, with image 3 and a salmon
                     // background. Every other task gets image 2.
-                    if (dayOfweek == TimeManager.getDayOfWeek() && (int)e.TimeID == (int)timeIDofNow())
+                    if (dayOfweek == TimeManager.getDayOfWeek() && e.TimeID == timeIDofNow())
                     {
                         t.ImageIndex = 3;
                         t.BackColor=Color.LightSalmon;
@@ -102,27 +102,27 @@ namespace TimeHelper.Bll
                         t.ImageIndex = 2;
                     }
                     //模糊划分时间段节点
-                    if ((int)e.TimeID % 48 <= 8 && (int)e.TimeID % 48 > 0)
+                    if (e.TimeID % 48 <= 8 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[0].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 16 && (int)e.TimeID % 48 > 0)
+                    else if (e.TimeID % 48 <= 16 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[1].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 24 && (int)e.TimeID % 48 > 0)
+                    else if (e.TimeID % 48 <= 24 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[2].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 32 && (int)e.TimeID % 48 > 0)
+                    else if (e.TimeID % 48 <= 32 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[3].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 40 && (int)e.TimeID % 48 > 0)
+                    else if (e.TimeID % 48 <= 40 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[4].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 48)
+                    else if (e.TimeID % 48 <= 48)
                     {
                         tvw.Nodes[5].Nodes.Add(t);
                     }
@@ -154,7 +154,7 @@ namespace TimeHelper.Bll
                         t.ForeColor = System.Drawing.Color.Red;
                     }
 
-                    if (dayOfweek == TimeManager.getDayOfWeek() && (int)e.TimeID == (int)timeIDofNow())
+                    if (dayOfweek == TimeManager.getDayOfWeek() && e.TimeID == timeIDofNow())
                     {
                         t.ImageIndex = 3;
                             t.BackColor = Color.LightSalmon;
@@ -204,7 +204,7 @@ namespace TimeHelper.Bll
                         t.ForeColor = System.Drawing.Color.Red;
                     }
 
-                    if (dayOfweek == TimeManager.getDayOfWeek() && (int)e.TimeID == (int)timeIDofNow())
+                    if (dayOfweek == TimeManager.getDayOfWeek() && e.TimeID == timeIDofNow())
                     {
                         t.ImageIndex = 3;
                         t.BackColor = Color.LightSalmon;
@@ -214,27 +214,27 @@ namespace TimeHelper.Bll
                         t.ImageIndex = 2;
                     }
                     //模糊划分时间段节点
-                    if ((int)e.TimeID % 48 <= 8 && (int)e.TimeID % 48 > 0)
+                    if (e.TimeID % 48 <= 8 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[0].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 16 && (int)e.TimeID % 48 > 0)
+                    else if (e.TimeID % 48 <= 16 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[1].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 24 && (int)e.TimeID % 48 > 0)
+                    else if (e.TimeID % 48 <= 24 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[2].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 32 && (int)e.TimeID % 48 > 0)
+                    else if (e.TimeID % 48 <= 32 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[3].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 40 && (int)e.TimeID % 48 > 0)
+                    else if (e.TimeID % 48 <= 40 && e.TimeID % 48 > 0)
                     {
                         tvw.Nodes[4].Nodes.Add(t);
                     }
-                    else if ((int)e.TimeID % 48 <= 48)
+                    else if (e.TimeID % 48 <= 48)
                     {
                         tvw.Nodes[5].Nodes.Add(t);
                     }
@@ -253,13 +253,13 @@ namespace TimeHelper.Bll
             // 23:30–24:00). That is hour*2, plus 1 or 2 for the half hour, plus 48 per earlier
             // day. Wednesday 14:45 gives 28 + 2 + 96 = 126.
             int timeid = 0;
-            if (Convert.ToUInt32(DateTime.Now.Minute) < 30)
+            if (DateTime.Now.Minute < 30)
             {
-                timeid = Convert.ToInt32(DateTime.Now.Hour) * 2 + 1+48*(TimeManager.getDayOfWeek()-1);
+                timeid = DateTime.Now.Hour * 2 + 1+48*(TimeManager.getDayOfWeek()-1);
             }
             else
             {
-                timeid = Convert.ToInt32(DateTime.Now.Hour) * 2 +2+ 48 * (TimeManager.getDayOfWeek()-1);
+                timeid = DateTime.Now.Hour * 2 +2+ 48 * (TimeManager.getDayOfWeek()-1);
             }
            return timeid;
         }
@@ -274,7 +274,7 @@ namespace TimeHelper.Bll
             string title=null;
             foreach (Timetable e in ttlist)
             {
-                if ((int)e.TimeID == (int)timeid)
+                if (e.TimeID == timeid)
                 {
                     
                     title = e.Title.ToString();
@@ -295,7 +295,7 @@ namespace TimeHelper.Bll
             string title = null;
             foreach (Timetable e in ttlist)
             {
-                if ((int)e.TimeID == (int)timeid)
+                if (e.TimeID == timeid)
                 {
 
                     title = e.Timeslot.ToString();
@@ -314,7 +314,7 @@ namespace TimeHelper.Bll
             int timeid = 0;
             foreach (Timetable e in ttlist)
             {
-                if ((int)e.Dayinweek == dayofweek && e.Timeslot == timeslot)
+                if (e.Dayinweek == dayofweek && e.Timeslot == timeslot)
                 {
 
                     timeid = e.TimeID;
