@@ -22,8 +22,7 @@ namespace TimeHelper.DAL
             object IsAotuRun = DBHelper.OGetExecuteScalar(Constr, System.Data.CommandType.Text);
             // The helper returns the cell as text. An empty cell arrives as an empty string, which
             // makes Convert.ToInt32 throw rather than return 0.
-            int AotuRun = Convert.ToInt32(IsAotuRun);
-            return AotuRun;
+            return Convert.ToInt32(IsAotuRun);
         }
         /// <summary>
         /// 获得客户端是否提醒
@@ -33,8 +32,7 @@ namespace TimeHelper.DAL
         {
             string Constr = "select [CloseRemind] from [ClientInfo$]";
             object IsRemind = DBHelper.OGetExecuteScalar(Constr, System.Data.CommandType.Text);
-            int Remind = Convert.ToInt32(IsRemind);
-            return Remind;
+            return Convert.ToInt32(IsRemind);
         }
         /// <summary>
         /// 获得客户端是否播放提醒音乐
@@ -44,8 +42,7 @@ namespace TimeHelper.DAL
         {
             string Constr = "select [CloseRemindMusic] from [ClientInfo$]";
             object IsRemindMusic = DBHelper.OGetExecuteScalar(Constr, System.Data.CommandType.Text);
-            int RemindMusic = Convert.ToInt32(IsRemindMusic);
-            return RemindMusic;
+            return Convert.ToInt32(IsRemindMusic);
         }
         /// <summary>
         /// 获得第一次运行的标记
@@ -54,8 +51,7 @@ namespace TimeHelper.DAL
         {
             string Constr = "select [IsFirstRun] from [ClientInfo$]";
             object IsFirstRun = DBHelper.OGetExecuteScalar(Constr, System.Data.CommandType.Text);
-            int firstrun = Convert.ToInt32(IsFirstRun);
-            return firstrun;
+            return Convert.ToInt32(IsFirstRun);
         }
         /// <summary>
         /// 更新客户端无事件参数
@@ -119,8 +115,7 @@ namespace TimeHelper.DAL
         {
             // An empty cell yields an empty string, not null.
             string Constr = "select [ClientVersion] from [ClientInfo$]";
-            string Clientverion = DBHelper.OGetExecuteScalar(Constr, System.Data.CommandType.Text);
-            return Clientverion;
+            return DBHelper.OGetExecuteScalar(Constr, System.Data.CommandType.Text);
         }
     }
 }

@@ -70,8 +70,7 @@ namespace TimeHelper.DAL
                 new OleDbParameter("@Timeslot", Timeslot.ToString())
             };
             // Returns the number of rows changed. 0 means no row has that TimeID.
-            int result = DBHelper.oExecuteNonQuery(sql, System.Data.CommandType.Text, cmdparams);
-            return result;
+            return DBHelper.oExecuteNonQuery(sql, System.Data.CommandType.Text, cmdparams);
         }
         /// <summary>
         /// 获得时间表的重要程度TimeID根据时间段
@@ -85,8 +84,7 @@ namespace TimeHelper.DAL
             // A matching row must exist. With no match, ExecuteScalar returns null and the helper
             // throws.
             string timeid = DBHelper.OGetExecuteScalar(constr, System.Data.CommandType.Text, new OleDbParameter("@Timeslot", timeslot ?? string.Empty));
-            int result = Convert.ToInt32(timeid);
-            return result;
+            return Convert.ToInt32(timeid);
         }
     }
 }
