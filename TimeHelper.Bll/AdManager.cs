@@ -59,7 +59,7 @@ namespace TimeHelper.Bll
             {
                 // Falls back to the copy in the startup folder. If that also fails, the exception
                 // reaches the caller with Ads already empty.
-                originDocument.Load(Application.StartupPath.ToString()+@"\client.xml");
+                originDocument.Load(Application.StartupPath+@"\client.xml");
             }
             
             XmlNode rootNode = originDocument.DocumentElement;

@@ -277,7 +277,7 @@ namespace TimeHelper.Bll
                 if (e.TimeID == timeid)
                 {
                     
-                    title = e.Title.ToString();
+                    title = e.Title;
                     break;
                 }
             }
@@ -292,17 +292,17 @@ namespace TimeHelper.Bll
         {
             // Slot text of the first task in the current slot, or null when none matches.
             int timeid = MainFormManager.timeIDofNow();
-            string title = null;
+            string timeslot = null;
             foreach (Timetable e in ttlist)
             {
                 if (e.TimeID == timeid)
                 {
 
-                    title = e.Timeslot.ToString();
+                    timeslot = e.Timeslot;
                     break;
                 }
             }
-            return title;
+            return timeslot;
         }
         /// <summary>
         /// 按星期和时间段取timeID
@@ -337,7 +337,7 @@ namespace TimeHelper.Bll
                 if (e.TimeID == timeid)
                 {
 
-                    content = e.Content.ToString();
+                    content = e.Content;
                     break;
                 }
             }
